@@ -137,9 +137,8 @@ namespace FendaZo
 
             foreach (AlphaUSBDevice device in AlphaUsbDevices)
             {
-                // A device is included when either the model or the manufacturer matches, not only
-                // when both do.
-                if (device.DeviceModel == deviceModel || device.DeviceManufacturer == manufacturer)
+                // A device is included only when both the model and the manufacturer match.
+                if (device.DeviceModel == deviceModel && device.DeviceManufacturer == manufacturer)
                 {
 
                     list.Add(device);
