@@ -128,13 +128,13 @@ namespace FendaZo.AlphaFlashProgrammer
 
         /// <summary>
         /// Builds "&lt;path&gt;\&lt;filename&gt;_&lt;version&gt;.atf" from the text after the last
-        /// "\V" in path, matched in any case. For "...\P1\V1.20" and "P1": "1.20" becomes "01.20",
-        /// then "0120", giving "...\P1\V1.20\P1_0120.atf".
+        /// directory separator and "V" in path, matched in any case. For "...\P1\V1.20" and "P1":
+        /// "1.20" becomes "01.20", then "0120", giving "...\P1\V1.20\P1_0120.atf".
         /// </summary>
         private string FolderSelected(string path, string filename)
         {
             string smart = "";
-            smart = path.Substring(path.ToUpper().LastIndexOf("\\V")+2);
+            smart = path.Substring(path.ToUpper().LastIndexOf(Path.DirectorySeparatorChar + "V")+2);
 
             // A single-digit major version is padded to two digits so file names keep a fixed
             // width.

@@ -1,0 +1,56 @@
+using System;
+using System.Windows.Forms;
+
+namespace FendaZo.AlphaFlashProgrammer
+{
+    /// <summary>
+    /// Shows what the flash sequence is doing. Its methods may be called from the thread the
+    /// sequence runs on. It closes itself when the sequence has completed; Failed stays shown until
+    /// the user closes it.
+    /// </summary>
+    public partial class FlashProgress : Form
+    {
+        public enum Operation
+        {
+            Erasing,
+            Programming,
+            Completed,
+            Failed
+        }
+
+        /// <summary>
+        /// The loader the sequence talks to.
+        /// </summary>
+        public LoaderConnection Connection { get; set; }
+
+        public FlashProgress()
+        {
+            InitializeComponent();
+        }
+
+        public void SetOperation(Operation operation)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<Operation>(SetOperation), operation);
+                return;
+            }
+            lblOperation.Text = operation.ToString();
+            if (operation == Operation.Completed)
+            {
+                Close();
+            }
+        }
+
+        public void UpdateProgress(int value, int maximum)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<int, int>(UpdateProgress), value, maximum);
+                return;
+            }
+            progressBar.Maximum = maximum;
+            progressBar.Value = value;
+        }
+    }
+}
