@@ -22,6 +22,7 @@ class FlashLoader
     {
         port = new SerialPort(args[0]);
         port.Open();
+        Console.WriteLine("Loader on {0}", args[0]);
         byte[] image = new byte[0];
         while (true)
         {

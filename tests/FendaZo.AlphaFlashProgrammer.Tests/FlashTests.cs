@@ -73,11 +73,11 @@ namespace FendaZoTests
                 .OrderBy(File.GetLastWriteTime).Last();
 
             using (new PtyPair("COM21", "DEV21"))
-            using (Process instrument = Process.Start("dotnet", "\"" + loader + "\" DEV21 \"" + image + "\""))
+            using (Process instrument = Process.Start(new ProcessStartInfo("dotnet", "\"" + loader + "\" DEV21 \"" + image + "\"") { UseShellExecute = false, RedirectStandardOutput = true }))
             {
                 try
                 {
-                    Thread.Sleep(1000);
+                    Assert.Equal("Loader on DEV21", instrument.StandardOutput.ReadLine());
                     Tuple<bool, string> flashed = Flash("COM21", Ticked(folder, "app.atf"));
                     Assert.True(flashed.Item1);
                     Assert.Equal(firmware, File.ReadAllBytes(image));
