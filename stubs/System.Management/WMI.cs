@@ -126,13 +126,6 @@ namespace System.Management
     {
     }
 
-    public class ManagementException : Exception
-    {
-        public ManagementException(string message) : base(message)
-        {
-        }
-    }
-
     public class ConnectionOptions
     {
         public bool EnablePrivileges { get; set; }
@@ -193,7 +186,7 @@ namespace System.Management
                 RegexOptions.IgnoreCase);
             if (!query.Success)
             {
-                throw new ManagementException("Invalid query: " + queryString);
+                throw new NotSupportedException("Invalid query: " + queryString);
             }
             bool controllerDevices = query.Groups[1].Value.Equals("Win32_USBControllerDevice", StringComparison.OrdinalIgnoreCase);
             string deviceId = query.Groups[2].Success ? Regex.Replace(query.Groups[3].Value, @"\\(.)", "$1") : null;

@@ -11,8 +11,7 @@ namespace FendaZoTests
 {
     public class AlphaUSBTests
     {
-        const string PremierOnCom7 = "USB\\VID_28E9&PID_0201\\SN1\tPremier MDR (COM7)\tFendaZo\tUSB Serial Device\tUSB\\VID_28E9&PID_0201&REV_0103";
-        const string DaldaniaPut = "USB\\VID_28E9&PID_0ADC\\SN2\tPUT\tDaldania\tPUT instrument\tUSB\\VID_28E9&PID_0ADC&REV_0207";
+        const string PremierOnCom7 = USBDiscoveryTests.PremierOnCom7, DaldaniaPut = USBDiscoveryTests.DaldaniaPut;
 
         [Fact]
         public void GetConnectedDevicesListsWhatDiscoveryFinds()

@@ -6,8 +6,8 @@ namespace FendaZoTests
 {
     public class USBDiscoveryTests
     {
-        const string PremierOnCom7 = "USB\\VID_28E9&PID_0201\\SN1\tPremier MDR (COM7)\tFendaZo\tUSB Serial Device\tUSB\\VID_28E9&PID_0201&REV_0103;USB\\VID_28E9&PID_0201";
-        const string DaldaniaPut = "USB\\VID_28E9&PID_0ADC\\SN2\tPUT\tDaldania\tPUT instrument\tUSB\\VID_28E9&PID_0ADC&REV_0207";
+        internal const string PremierOnCom7 = "USB\\VID_28E9&PID_0201\\SN1\tPremier MDR (COM7)\tFendaZo\tUSB Serial Device\tUSB\\VID_28E9&PID_0201&REV_0103;USB\\VID_28E9&PID_0201";
+        internal const string DaldaniaPut = "USB\\VID_28E9&PID_0ADC\\SN2\tPUT\tDaldania\tPUT instrument\tUSB\\VID_28E9&PID_0ADC&REV_0207";
         const string OtherVendor = "USB\\VID_1234&PID_0201\\X1\tOther (COM9)\tFendaZo\tOther\tUSB\\VID_1234&PID_0201";
         const string UnknownPid = "USB\\VID_28E9&PID_0999\\X2\tUnknown (COM8)\tFendaZo\tUnknown\tUSB\\VID_28E9&PID_0999";
 
