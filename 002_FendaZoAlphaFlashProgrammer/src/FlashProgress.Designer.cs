@@ -33,6 +33,7 @@ namespace FendaZo.AlphaFlashProgrammer
             this.Name = "FlashProgress";
             this.ShowIcon = false;
             this.Text = "Flash";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FlashProgress_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
         }

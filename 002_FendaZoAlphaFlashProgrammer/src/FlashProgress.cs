@@ -6,7 +6,7 @@ namespace FendaZo.AlphaFlashProgrammer
     /// <summary>
     /// Shows what the flash sequence is doing. Its methods may be called from the thread the
     /// sequence runs on. It closes itself when the sequence has completed; Failed stays shown until
-    /// the user closes it.
+    /// the user closes it, and until then the user's close is refused.
     /// </summary>
     public partial class FlashProgress : Form
     {
@@ -23,6 +23,11 @@ namespace FendaZo.AlphaFlashProgrammer
         /// </summary>
         public LoaderConnection Connection { get; set; }
 
+        /// <summary>
+        /// The operation shown last; Erasing until one is shown.
+        /// </summary>
+        private Operation shown;
+
         public FlashProgress()
         {
             InitializeComponent();
@@ -30,11 +35,17 @@ namespace FendaZo.AlphaFlashProgrammer
 
         public void SetOperation(Operation operation)
         {
+            // Failed may be reported twice, and the user may close the dialog after the first.
+            if (shown == Operation.Failed)
+            {
+                return;
+            }
             if (InvokeRequired)
             {
                 Invoke(new Action<Operation>(SetOperation), operation);
                 return;
             }
+            shown = operation;
             lblOperation.Text = operation.ToString();
             if (operation == Operation.Completed)
             {
@@ -51,6 +62,11 @@ namespace FendaZo.AlphaFlashProgrammer
             }
             progressBar.Maximum = maximum;
             progressBar.Value = value;
+        }
+
+        private void FlashProgress_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            e.Cancel = shown != Operation.Failed && shown != Operation.Completed;
         }
     }
 }

@@ -24,11 +24,11 @@ namespace FendaZo.AlphaFlashProgrammer
         }
 
         /// <summary>
-        /// The folder the chosen file is in.
+        /// The folder the chosen file is in; "" for an empty box.
         /// </summary>
         public string Path
         {
-            get { return System.IO.Path.GetDirectoryName(tbFile.Text); }
+            get { return tbFile.Text.Length == 0 ? "" : System.IO.Path.GetDirectoryName(tbFile.Text); }
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)

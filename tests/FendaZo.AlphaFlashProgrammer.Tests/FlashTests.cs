@@ -35,24 +35,20 @@ namespace FendaZoTests
         }
 
         /// <summary>
-        /// Runs Program.FlashFiles on COM; the user closes the progress dialog once it shows
-        /// Failed, or after 20 s. Returns what FlashFiles returned and what the dialog showed last.
+        /// Runs Program.FlashFiles on COM; the user tries to close the progress dialog at every
+        /// tick. Returns what FlashFiles returned and what the dialog showed at each try.
         /// </summary>
-        static Tuple<bool, string> Flash(string port, FirmwareFilesInfo files)
+        static Tuple<bool, List<string>> Flash(string port, FirmwareFilesInfo files)
         {
-            string shown = null;
-            Stopwatch clock = Stopwatch.StartNew();
+            List<string> shown = new List<string>();
             using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 user.Tick += delegate
                 {
                     foreach (FlashProgress progress in Application.OpenForms.OfType<FlashProgress>().ToList())
                     {
-                        shown = progress.Controls.Find("lblOperation", true)[0].Text;
-                        if (shown == "Failed" || clock.Elapsed.TotalSeconds > 20)
-                        {
-                            progress.Close();
-                        }
+                        shown.Add(progress.Controls.Find("lblOperation", true)[0].Text);
+                        progress.Close();
                     }
                 };
                 user.Start();
@@ -61,6 +57,9 @@ namespace FendaZoTests
             }
         }
 
+        /// <summary>
+        /// The user's close is refused while the loader erases, so the file is still programmed.
+        /// </summary>
         [Fact]
         public void EachTickedFileIsProgrammedIntoTheInstrument()
         {
@@ -78,7 +77,8 @@ namespace FendaZoTests
                 try
                 {
                     Assert.Equal("Loader on DEV21", instrument.StandardOutput.ReadLine());
-                    Tuple<bool, string> flashed = Flash("COM21", Ticked(folder, "app.atf"));
+                    Tuple<bool, List<string>> flashed = Flash("COM21", Ticked(folder, "app.atf"));
+                    Assert.Contains("Erasing", flashed.Item2);
                     Assert.True(flashed.Item1);
                     Assert.Equal(firmware, File.ReadAllBytes(image));
                 }
@@ -134,13 +134,13 @@ namespace FendaZoTests
                 });
                 device.Start();
 
-                Tuple<bool, string> flashed = Flash("COM22", Ticked(Path.GetDirectoryName(file), Path.GetFileName(file)));
+                Tuple<bool, List<string>> flashed = Flash("COM22", Ticked(Path.GetDirectoryName(file), Path.GetFileName(file)));
                 device.Join();
                 loader.Close();
                 File.Delete(file);
 
                 Assert.False(flashed.Item1);
-                Assert.Equal("Failed", flashed.Item2);
+                Assert.Equal("Failed", flashed.Item2.Last());
                 Assert.Equal(new[] { "\x02/\x10" }, received);
             }
         }

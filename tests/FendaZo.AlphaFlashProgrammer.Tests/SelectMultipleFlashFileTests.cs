@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -86,6 +87,10 @@ namespace FendaZoTests
             }
         }
 
+        /// <summary>
+        /// The user types the file into the dialog and clicks OK; the second time the box is left
+        /// empty, and that empty choice is stored.
+        /// </summary>
         [Fact]
         public void TheRowButtonChoosesOneFileThroughSelectFlashFile()
         {
@@ -94,14 +99,14 @@ namespace FendaZoTests
             using (Timer user = new Timer { Interval = 100 })
             {
                 string offered = null;
+                Queue<string> typed = new Queue<string>(new[] { chosen, "" });
                 user.Tick += delegate
                 {
                     SelectFlashFile dialog = Application.OpenForms.OfType<SelectFlashFile>().FirstOrDefault();
-                    if (dialog != null)
+                    if (dialog != null && dialog.Visible)
                     {
-                        user.Stop();
-                        offered = dialog.Path + "|" + dialog.Filename;
-                        Control<TextBox>(dialog, "tbFile").Text = chosen;
+                        offered = offered ?? dialog.Path + "|" + dialog.Filename;
+                        Control<TextBox>(dialog, "tbFile").Text = typed.Dequeue();
                         Control<Button>(dialog, "btnOK").PerformClick();
                     }
                 };
@@ -115,6 +120,11 @@ namespace FendaZoTests
                 Assert.Equal("chosen.atf", file.FileName);
                 Assert.True(file.Selected);
                 Assert.Equal(folder + "\\chosen.atf", Control<TextBox>(form, "tbInstrumentFPGA").Text);
+
+                Control<Button>(form, "btnInstrumentFPGA").PerformClick();
+                file = form.SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFPGA);
+                Assert.Equal("", file.Path);
+                Assert.Equal("", file.FileName);
             }
         }
 
