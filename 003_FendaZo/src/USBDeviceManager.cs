@@ -300,7 +300,11 @@ namespace FendaZo
         void StopDeviceWatcher()
         {
             if (deviceWatcher != null)
+            {
                 deviceWatcher.Stop();
+                deviceWatcher.EventArrived -= new EventArrivedEventHandler(DeviceEvent);
+                deviceWatcher.Dispose();
+            }
             deviceWatcher = null;
 
         }

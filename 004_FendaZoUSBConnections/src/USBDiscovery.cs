@@ -103,9 +103,9 @@ namespace FendaZo.USBConnections
 
             try
             {
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_PnPEntity");
-
-                foreach (ManagementObject device in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher(@"root\CIMV2", "SELECT * FROM Win32_PnPEntity"))
+                using (ManagementObjectCollection devices = searcher.Get())
+                foreach (ManagementObject device in devices)
                 {
                     USBConnectionItem conn = new USBConnectionItem();
                     // Changed to USB only after a VID/PID match, and back to Serial when a COM
@@ -158,9 +158,14 @@ namespace FendaZo.USBConnections
                                 }// if
 
                                 // Manufacturer text must match an enum member once spaces are
-                                // removed; any other text throws here and ends the whole scan
-                                // through the outer catch, dropping devices not yet added.
-                                conn.ManufacturerName = (USBManufacturerNames)Enum.Parse(typeof(USBManufacturerNames), device["Manufacturer"].ToString().Replace(" ", ""));
+                                // removed; an entry with any other text, such as a composite
+                                // parent node, is skipped and the scan goes on.
+                                USBManufacturerNames manufacturerName;
+                                if (!Enum.TryParse(device["Manufacturer"].ToString().Replace(" ", ""), out manufacturerName))
+                                {
+                                    continue;
+                                }
+                                conn.ManufacturerName = manufacturerName;
 
 
                                 string tempVer = "";

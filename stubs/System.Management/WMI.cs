@@ -122,8 +122,11 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
     {
+        public void Dispose()
+        {
+        }
     }
 
     public class ConnectionOptions
@@ -162,7 +165,7 @@ namespace System.Management
     /// Evaluates SELECT * FROM Win32_PnPEntity [WHERE DeviceID = '...'] and
     /// SELECT * FROM Win32_USBControllerDevice against the table.
     /// </summary>
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string queryString;
 
@@ -212,6 +215,10 @@ namespace System.Management
             }
             return result;
         }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class EventArrivedEventArgs : EventArgs
@@ -231,7 +238,7 @@ namespace System.Management
     /// __InstanceCreationEvent or __InstanceDeletionEvent for each device added or removed whose
     /// relative path is LIKE the query's TargetInstance.__RELPATH pattern.
     /// </summary>
-    public class ManagementEventWatcher
+    public class ManagementEventWatcher : IDisposable
     {
         private readonly string queryString;
         private ManualResetEvent stopped;
@@ -290,6 +297,11 @@ namespace System.Management
                 }
                 poller = null;
             }
+        }
+
+        public void Dispose()
+        {
+            Stop();
         }
 
         private void Raise(string eventClass, ManagementObject targetInstance)

@@ -38,11 +38,11 @@ namespace FendaZoTests
         }
 
         [Fact]
-        public void AnUnknownManufacturerEndsTheScan()
+        public void AnUnknownManufacturerSkipsOnlyThatEntry()
         {
-            using (new DeviceTable(PremierOnCom7, DaldaniaPut.Replace("Daldania", "Acme"), PremierOnCom7.Replace("SN1", "SN3")))
+            using (new DeviceTable(PremierOnCom7, PremierOnCom7.Replace("FendaZo", "(Standard USB Host Controller)"), PremierOnCom7.Replace("SN1", "SN3")))
             {
-                Assert.Equal(new[] { "SN1" }, new USBDiscovery().FindAllDevices(USBDevices.PremierMDR).Select(d => d.SerialNumber));
+                Assert.Equal(new[] { "SN1", "SN3" }, new USBDiscovery().FindAllDevices(USBDevices.PremierMDR).Select(d => d.SerialNumber));
             }
         }
 
