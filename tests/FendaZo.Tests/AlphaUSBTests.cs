@@ -87,5 +87,36 @@ namespace FendaZoTests
                 connection.Close();
             }
         }
+
+        /// <summary>
+        /// A read with nothing to read keeps the link; a write to an unplugged instrument fails to
+        /// the caller and closes the link; opened again, each arrival is reported once.
+        /// </summary>
+        [Fact]
+        public void SerialConnectionKeepsTheLinkOnAReadTimeoutAndPassesOnAFailedWrite()
+        {
+            SerialConnection connection = new SerialConnection("COM9", 9600);
+            int raised = 0;
+            connection.DataReceived += (sender, e) => Interlocked.Increment(ref raised);
+            using (new PtyPair("COM9", "DEV9"))
+            {
+                Assert.True(connection.Open());
+                Assert.Equal(0, connection.Read(new byte[4], 0, 4));
+                Assert.True(connection.IsOpen);
+            }
+            Assert.ThrowsAny<System.Exception>(() => connection.Write(new byte[4], 0, 4));
+            Assert.False(connection.IsOpen);
+
+            using (new PtyPair("COM9", "DEV9"))
+            using (SerialPort instrument = new SerialPort("DEV9"))
+            {
+                instrument.Open();
+                Assert.True(connection.Open());
+                instrument.Write("x");
+                Thread.Sleep(1000);
+                Assert.Equal(1, raised);
+                connection.Close();
+            }
+        }
     }
 }

@@ -29,7 +29,9 @@ namespace FendaZo.Workbench.Instruments.Connections
         {
             if (item.Type == USBConnectionType.Serial)
             {
-                // Speed is fixed at 9600 baud; the port is not opened until Connect.
+                // Speed is fixed at 9600 baud; the port is not opened until Connect. A previous
+                // connection still open is closed first.
+                Disconnect();
                 Connection = new FendaZo.Workbench.Instruments.Serial.SerialConnection(item.ConnectionName, 9600);
             }
         }

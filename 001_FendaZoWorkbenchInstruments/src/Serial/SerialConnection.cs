@@ -135,8 +135,8 @@ namespace FendaZo.Workbench.Instruments.Serial
                 this.serialPort.DiscardInBuffer();
         }
         /// <summary>
-        /// Any read error, including a 500 ms timeout, closes the port and returns 0, so the link
-        /// must be reopened with Open.
+        /// A read that times out after 500 ms returns 0 and leaves the port open; any other read
+        /// error closes the port and returns 0, so the link must be reopened with Open.
         /// </summary>
         public override int Read(byte[] buffer, int offset, int count)
         {
@@ -149,15 +149,18 @@ namespace FendaZo.Workbench.Instruments.Serial
                         return serialPort.Read(buffer, offset, count);
                     }
                 }
+                catch (TimeoutException)
+                {
+                }
                 catch (Exception)
                 {
-                    serialPort.Close();
+                    Close();
                 }
             }
             return 0;
         }
         /// <summary>
-        /// Any write error, including a timeout, closes the port without telling the caller.
+        /// Any write error, including a timeout, closes the port and is passed on to the caller.
         /// </summary>
         public override void Write(byte[] buffer, int offset, int count)
         {
@@ -172,7 +175,8 @@ namespace FendaZo.Workbench.Instruments.Serial
                 }
                 catch (Exception)
                 {
-                    serialPort.Close();
+                    Close();
+                    throw;
                 }
             }
         }
