@@ -48,6 +48,10 @@ namespace FendaZo.AlphaFlashProgrammer
 
 		public void AddToPayload(byte[] bytes)
 		{
+			if (payload == null)
+			{
+				payload = new byte[0];
+			}
 			byte[] newPayload = new byte[payload.Length + bytes.Length];
 			payload.CopyTo(newPayload, 0);
 			bytes.CopyTo(newPayload, payload.Length);

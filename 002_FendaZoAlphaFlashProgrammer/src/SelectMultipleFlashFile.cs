@@ -60,24 +60,25 @@ namespace FendaZo.AlphaFlashProgrammer
                 cbBootloaderFPGA.Checked = true;
                 cbInstrumentApp.Checked = true;
                 cbInstrumentFPGA.Checked = true;
+                PathsChanged = true;
 
                 string Folder = "";
                 string Filename = "";
-                Folder = Path.GetDirectoryName(tbBootloaderFPGA.Text);
+                Folder = tbBootloaderFPGA.Text.Length == 0 ? "" : Path.GetDirectoryName(tbBootloaderFPGA.Text);
                 Filename = Path.GetFileName(tbBootloaderFPGA.Text);
                 // Entries are added in the same order btnProgram_Click later overrides them: boot
                 // loader FPGA, boot loader program, instrument FPGA, instrument program.
                 SelectedFiles.AddFirmwareInfo(new FirmwareFile(Folder, Filename, FirmwareFileType.BootloaderFPGA, cbBootloaderFPGA.Checked));
 
-                Folder = Path.GetDirectoryName(tbBootloaderApp.Text);
+                Folder = tbBootloaderApp.Text.Length == 0 ? "" : Path.GetDirectoryName(tbBootloaderApp.Text);
                 Filename = Path.GetFileName(tbBootloaderApp.Text);
                 SelectedFiles.AddFirmwareInfo(new FirmwareFile(Folder, Filename, FirmwareFileType.BootloaderFirmware, cbBootloaderApp.Checked));
 
-                Folder = Path.GetDirectoryName(tbInstrumentFPGA.Text);
+                Folder = tbInstrumentFPGA.Text.Length == 0 ? "" : Path.GetDirectoryName(tbInstrumentFPGA.Text);
                 Filename = Path.GetFileName(tbInstrumentFPGA.Text);
                 SelectedFiles.AddFirmwareInfo(new FirmwareFile(Folder, Filename, FirmwareFileType.ApplicationFPGA, cbInstrumentFPGA.Checked));
 
-                Folder = Path.GetDirectoryName(tbInstrumentApp.Text);
+                Folder = tbInstrumentApp.Text.Length == 0 ? "" : Path.GetDirectoryName(tbInstrumentApp.Text);
                 Filename = Path.GetFileName(tbInstrumentApp.Text);
                 SelectedFiles.AddFirmwareInfo(new FirmwareFile(Folder, Filename, FirmwareFileType.ApplicationFirmware, cbInstrumentApp.Checked));
             }
@@ -85,7 +86,7 @@ namespace FendaZo.AlphaFlashProgrammer
 
         /// <summary>
         /// Returns "" when no folder directly under rootdir has a name exactly equal to productID,
-        /// including case.
+        /// including case, or when that folder holds no version folder.
         /// </summary>
         private string GetFirmwareFile(string rootdir, string productID)
         {
@@ -97,6 +98,10 @@ namespace FendaZo.AlphaFlashProgrammer
                 if (prdDir.Name == productID)
                 {
                     dir = prdDir.GetDirectories();
+                    if (dir.Length == 0)
+                    {
+                        break;
+                    }
                     sortDirectories(ref dir);
 
                     // Only the last entry is certain to be the greatest name after
@@ -110,14 +115,19 @@ namespace FendaZo.AlphaFlashProgrammer
         }
 
         /// <summary>
-        /// A single bubble pass: it carries the greatest name, compared as upper-case text, to the
-        /// last slot and leaves the rest unordered.
+        /// A single bubble pass: it carries the greatest name to the last slot and leaves the rest
+        /// unordered. Names that are "V" and a version, such as V9.00 and V10.00, compare by their
+        /// version numbers; other names compare as upper-case text.
         /// </summary>
         private void sortDirectories(ref DirectoryInfo[] dir)
         {
             for (int i = 0; i < dir.Length - 1; i++)
             {
-                if ((dir[i].Name.ToUpper().CompareTo(dir[i+1].Name.ToUpper())) > 0)
+                Version a, b;
+                int order = (Version.TryParse(dir[i].Name.Substring(1), out a) && Version.TryParse(dir[i + 1].Name.Substring(1), out b))
+                    ? a.CompareTo(b)
+                    : dir[i].Name.ToUpper().CompareTo(dir[i+1].Name.ToUpper());
+                if (order > 0)
                 {
                     DirectoryInfo t = dir[i];
                     dir[i] = dir[i + 1];
@@ -250,8 +260,8 @@ namespace FendaZo.AlphaFlashProgrammer
         }
 
         /// <summary>
-        /// On OK the chosen file replaces the stored entry and is marked selected; on cancel
-        /// SelectedFiles is left unchanged.
+        /// On OK the chosen file replaces the stored entry, or is added where there is none, and is
+        /// marked selected; on cancel SelectedFiles is left unchanged.
         /// </summary>
         private bool OpenFile(FirmwareFileType fileType)
         {
@@ -264,6 +274,7 @@ namespace FendaZo.AlphaFlashProgrammer
             }
             else
             {
+                fileInfo = new FirmwareFile("", "", fileType, false);
                 form = new SelectFlashFile("", "", fileType);
             }
 
@@ -273,26 +284,27 @@ namespace FendaZo.AlphaFlashProgrammer
                 fileInfo.Path = form.Path;
                 fileInfo.Selected = true;
                 SelectedFiles.OverrideFirmwareInfo(fileInfo);
+                PathsChanged = true;
             }
             return result;
         }
 
         private void SelectMultipleFlashFile_Load(object sender, EventArgs e)
         {
-            // Loads the instrument list before the rows are filled. The Selected reads below
-            // require SelectedFiles to hold an entry for each of the four types.
+            // Loads the instrument list before the rows are filled. A type with no entry in
+            // SelectedFiles gives an empty, unticked row.
             GetInstruments();
             this.tbBootloaderApp.Text = GetFullFirmwareName(FirmwareFileType.BootloaderFirmware);
-            this.cbBootloaderApp.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.BootloaderFirmware).Selected;
+            this.cbBootloaderApp.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.BootloaderFirmware)?.Selected == true;
 
             this.tbBootloaderFPGA.Text = GetFullFirmwareName(FirmwareFileType.BootloaderFPGA);
-            this.cbBootloaderFPGA.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.BootloaderFPGA).Selected;
+            this.cbBootloaderFPGA.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.BootloaderFPGA)?.Selected == true;
             
             this.tbInstrumentApp.Text = GetFullFirmwareName(FirmwareFileType.ApplicationFirmware);
-            this.cbInstrumentApp.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFirmware).Selected;
+            this.cbInstrumentApp.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFirmware)?.Selected == true;
             
             this.tbInstrumentFPGA.Text = GetFullFirmwareName(FirmwareFileType.ApplicationFPGA);
-            this.cbInstrumentFPGA.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFPGA).Selected;
+            this.cbInstrumentFPGA.Checked = SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFPGA)?.Selected == true;
             
             if (this._mode == ApplicationMode.Manufacture)
             {
@@ -317,8 +329,10 @@ namespace FendaZo.AlphaFlashProgrammer
             {
                 XmlSerializer deserializer = new XmlSerializer(typeof(Instruments));
                 // Relative path, resolved against the process's current directory.
-                TextReader tr = new StreamReader("Instruments.xml");
-                _instruments = (Instruments)deserializer.Deserialize(tr);
+                using (TextReader tr = new StreamReader("Instruments.xml"))
+                {
+                    _instruments = (Instruments)deserializer.Deserialize(tr);
+                }
 
                 //For list of instruments currently available
                 foreach (Instrument p in _instruments.AvailableInstruments)

@@ -90,6 +90,15 @@ namespace FendaZoTests
             }
         }
 
+        [Fact]
+        public void APacketWithNoPayloadYetTakesAddedBytes()
+        {
+            Packet packet = new Packet('\x03', '\x01');
+            packet.AddToPayload(new byte[] { 1, 2 });
+            packet.AddToPayload(new byte[] { 3 });
+            Assert.Equal(new byte[] { 1, 2, 3 }, packet.Payload);
+        }
+
         /// <summary>
         /// The loader refuses the start, reports a failed erase, or stops answering after the
         /// erase started: the dialog shows Failed and the loader gets nothing more.

@@ -89,17 +89,19 @@ namespace FendaZoTests
 
         /// <summary>
         /// The user types the file into the dialog and clicks OK; the second time the box is left
-        /// empty, and that empty choice is stored.
+        /// empty, and that empty choice is stored; a row with no given file takes one too.
         /// </summary>
         [Fact]
         public void TheRowButtonChoosesOneFileThroughSelectFlashFile()
         {
             string chosen = Path.Combine(folder, "chosen.atf");
-            using (SelectMultipleFlashFile form = new SelectMultipleFlashFile(given, ApplicationMode.Update))
+            FirmwareFilesInfo files = new FirmwareFilesInfo();
+            files.AddFirmwareInfo(given.GetFileInfo(FirmwareFileType.ApplicationFPGA));
+            using (SelectMultipleFlashFile form = new SelectMultipleFlashFile(files, ApplicationMode.Update))
             using (Timer user = new Timer { Interval = 100 })
             {
                 string offered = null;
-                Queue<string> typed = new Queue<string>(new[] { chosen, "" });
+                Queue<string> typed = new Queue<string>(new[] { chosen, "", chosen });
                 user.Tick += delegate
                 {
                     SelectFlashFile dialog = Application.OpenForms.OfType<SelectFlashFile>().FirstOrDefault();
@@ -125,6 +127,32 @@ namespace FendaZoTests
                 file = form.SelectedFiles.GetFileInfo(FirmwareFileType.ApplicationFPGA);
                 Assert.Equal("", file.Path);
                 Assert.Equal("", file.FileName);
+
+                Assert.False(Control<CheckBox>(form, "cbBootloaderApp").Checked);
+                Control<Button>(form, "btnBootloaderApp").PerformClick();
+                Assert.Equal("chosen.atf", form.SelectedFiles.GetFileInfo(FirmwareFileType.BootloaderFirmware).FileName);
+            }
+        }
+
+        /// <summary>
+        /// A part with no folder, or no version folder yet, leaves its row empty; V10.00 is newer
+        /// than V9.00 and V1.10.
+        /// </summary>
+        [Fact]
+        public void PickingAnInstrumentTakesTheHighestVersionAndLeavesMissingPartsEmpty()
+        {
+            Directory.Delete(Path.Combine(folder, "Firmware", Parts[0]), true);
+            Directory.Delete(Path.Combine(folder, "Firmware", Parts[1]), true);
+            Directory.CreateDirectory(Path.Combine(folder, "Firmware", Parts[1]));
+            Directory.CreateDirectory(Path.Combine(folder, "Firmware", Parts[2], "V9.00"));
+            Directory.CreateDirectory(Path.Combine(folder, "Firmware", Parts[2], "V10.00"));
+            using (SelectMultipleFlashFile form = new SelectMultipleFlashFile(given, ApplicationMode.Update))
+            {
+                form.Show();
+                Control<ComboBox>(form, "cbInstrument").SelectedIndex = 0;
+                Assert.Equal("", Control<TextBox>(form, "tbBootloaderFPGA").Text);
+                Assert.Equal("", Control<TextBox>(form, "tbBootloaderApp").Text);
+                Assert.Equal(Path.Combine(folder, "Firmware", Parts[2], "V10.00") + "\\" + Parts[2] + "_1000.atf", Control<TextBox>(form, "tbInstrumentFPGA").Text);
             }
         }
 
