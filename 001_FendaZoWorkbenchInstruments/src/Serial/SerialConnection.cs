@@ -151,6 +151,7 @@ namespace FendaZo.Workbench.Instruments.Serial
                 }
                 catch (TimeoutException)
                 {
+                    // Nothing arrived in time: nothing was read, and the port stays open.
                 }
                 catch (Exception)
                 {
