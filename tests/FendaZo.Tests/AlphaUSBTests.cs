@@ -89,8 +89,9 @@ namespace FendaZoTests
         }
 
         /// <summary>
-        /// A read with nothing to read keeps the link; a write to an unplugged instrument fails to
-        /// the caller and closes the link; opened again, each arrival is reported once.
+        /// A read with nothing to read keeps the link; a write to a busy instrument, one that reads
+        /// nothing, times out to the caller and closes the link; opened again, each arrival is
+        /// reported once.
         /// </summary>
         [Fact]
         public void SerialConnectionKeepsTheLinkOnAReadTimeoutAndPassesOnAFailedWrite()
@@ -99,13 +100,15 @@ namespace FendaZoTests
             int raised = 0;
             connection.DataReceived += (sender, e) => Interlocked.Increment(ref raised);
             using (new PtyPair("COM9", "DEV9"))
+            using (SerialPort instrument = new SerialPort("DEV9"))
             {
+                instrument.Open();
                 Assert.True(connection.Open());
                 Assert.Equal(0, connection.Read(new byte[4], 0, 4));
                 Assert.True(connection.IsOpen);
+                Assert.Throws<System.TimeoutException>(() => connection.Write(new byte[1 << 20], 0, 1 << 20));
+                Assert.False(connection.IsOpen);
             }
-            Assert.ThrowsAny<System.Exception>(() => connection.Write(new byte[4], 0, 4));
-            Assert.False(connection.IsOpen);
 
             using (new PtyPair("COM9", "DEV9"))
             using (SerialPort instrument = new SerialPort("DEV9"))
