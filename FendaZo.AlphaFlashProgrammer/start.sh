@@ -5,9 +5,9 @@
 set -e
 root=$(cd "$(dirname "$0")/.." && pwd)
 gcc -shared -fPIC -o "$root/stubs/modemlines/libmodemlines.so" "$root/stubs/modemlines/modemlines.c" -ldl
-dotnet build -v q -nologo "$root/002_FendaZoAlphaFlashProgrammer" >/dev/null
+dotnet build -v q -nologo "$root/FendaZo.AlphaFlashProgrammer" >/dev/null
 dotnet build -v q -nologo "$root/stubs/FlashLoader" >/dev/null
-cd "$root/002_FendaZoAlphaFlashProgrammer/bin/Debug/net48"
+cd "$root/FendaZo.AlphaFlashProgrammer/bin/Debug/net48"
 socat pty,raw,echo=0,link=COM5 pty,raw,echo=0,link=DEV5 &
 socat_pid=$!
 sleep 0.5
