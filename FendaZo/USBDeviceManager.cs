@@ -230,14 +230,14 @@ namespace FendaZo
         }
         void DeviceDeleted(ManagementBaseObject instance)
         {
-            string msg = instance.Properties["DeviceID"].Value.ToString();
-            if (msg.Contains(@"USB\VID_28A9"))
+            string deviceID = instance.Properties["DeviceID"].Value.ToString();
+            if (deviceID.Contains(@"USB\VID_28A9"))
             {
                 string msg2 = "Alpha Device: [" + instance.Properties["Name"].Value.ToString() + "] Removed";
 
                 // The third backslash segment of the DeviceID, with underscores turned into
                 // spaces, is the value compared against each device's Name.
-                string[] tmp = msg.Split('\\');
+                string[] tmp = deviceID.Split('\\');
                 string name = tmp[2].Replace('_', ' ');
                 // This snapshot is taken before RemoveDevice so the removed instance can still be
                 // passed to DeviceRemoved.
@@ -348,9 +348,9 @@ namespace FendaZo
             // \\HOST\root\cimv2:Win32_PnPEntity.DeviceID="USB\\VID_28A9&PID_0201\\SN1", while
             // DeviceCreated passes a bare DeviceID. Double quotes become single quotes so the
             // value can be used as a WQL string literal.
-            string ssss = strDeviceName.Replace(@"""", "'");
+            string singleQuoted = strDeviceName.Replace(@"""", "'");
 
-            string[] split = ssss.Split('=');
+            string[] split = singleQuoted.Split('=');
 
             // A bare DeviceID has no '=', so it has to be quoted and escaped here. A reference
             // path already carries an escaped value after the '=', and split[1] is
@@ -388,26 +388,26 @@ namespace FendaZo
                     // pair and ary[2] holds the serial segment.
                     string[] ary = DeviceID.Split('\\');
                     string[] usbIDParts = ary[1].Split('&');
-                    string serialNumXpand = ary[2];
-                    string signalNameNoSpace = serialNumXpand.Trim(new char[] { '{', '}' });
+                    string serialSegment = ary[2];
+                    string serialNumber = serialSegment.Trim(new char[] { '{', '}' });
 
                     //Strip off the '{' '}' brackets to get our SN, and remove underscores.
-                    signalNameNoSpace = signalNameNoSpace.Replace('_', ' ');
+                    serialNumber = serialNumber.Replace('_', ' ');
 
-                    string calculated = DeviceIDToPathname(DeviceID);
+                    string devicePath = DeviceIDToPathname(DeviceID);
 
                     // This drops everything up to and including the first '_', so "VID_28A9"
                     // becomes "28A9" and "PID_0201" becomes "0201".
-                    string vendID_and_realname = usbIDParts[0].Remove(0,usbIDParts[0].IndexOf('_') +1);
-                    string productID_and_revision = usbIDParts[1].Remove(0,usbIDParts[1].IndexOf('_') +1);
+                    string vendorID = usbIDParts[0].Remove(0,usbIDParts[0].IndexOf('_') +1);
+                    string productID = usbIDParts[1].Remove(0,usbIDParts[1].IndexOf('_') +1);
 
             
                     int vid = 0;
                     int pid = 0;
                     // These parse as hex, so "0201" becomes 0x0201, which is PIONEER_MDR. If
                     // parsing fails the value stays 0, which maps to NONE.
-                    int.TryParse(vendID_and_realname, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vid);
-                    int.TryParse(productID_and_revision, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out pid);
+                    int.TryParse(vendorID, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vid);
+                    int.TryParse(productID, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out pid);
 
                     string manName = mo["Manufacturer"].ToString().Replace(" ","");
 
@@ -442,7 +442,7 @@ namespace FendaZo
                     }
 
                     // If the query returns several instances, the last one is the device returned.
-                    d = new AlphaUSBDevice(model, type, signalNameNoSpace, 1, calculated,  manufacturer);
+                    d = new AlphaUSBDevice(model, type, serialNumber, 1, devicePath,  manufacturer);
 
 
                 }
