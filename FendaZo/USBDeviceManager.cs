@@ -276,7 +276,6 @@ namespace FendaZo
             // WITHIN 1 makes WMI poll every second. __InstanceOperationEvent also delivers
             // modification events, which DeviceEvent ignores.
             string QueryString = "SELECT * FROM __InstanceOperationEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity' AND TargetInstance.__RELPATH LIKE '%DeviceId=%VID_28A9%'";
-            new WqlEventQuery(QueryString);
 
 
             deviceWatcher = new ManagementEventWatcher(QueryString);
@@ -294,7 +293,7 @@ namespace FendaZo
                 deviceWatcher.Start();
 
             }
-            catch (Exception ex)
+            catch (Exception)
             { }
         }
         void StopDeviceWatcher()
@@ -318,7 +317,7 @@ namespace FendaZo
             ManagementScope scope = new ManagementScope(@"root\CIMV2");
             scope.Options.EnablePrivileges = true;
 
-            string query = string.Format(@"Select * From Win32_USBControllerDevice");
+            string query = @"Select * From Win32_USBControllerDevice";
 
             ObjectQuery _query = new ObjectQuery(query);
 
@@ -447,7 +446,7 @@ namespace FendaZo
 
                 }
             }
-            catch(Exception ex)
+            catch(Exception)
             {}
 
             return d;

@@ -154,13 +154,6 @@ namespace System.Management
         }
     }
 
-    public class WqlEventQuery : ObjectQuery
-    {
-        public WqlEventQuery(string queryString) : base(queryString)
-        {
-        }
-    }
-
     /// <summary>
     /// Evaluates SELECT * FROM Win32_PnPEntity [WHERE DeviceID = '...'] and
     /// SELECT * FROM Win32_USBControllerDevice against the table.
