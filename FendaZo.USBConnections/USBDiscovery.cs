@@ -22,8 +22,7 @@ namespace FendaZo.USBConnections
         {
             List<USBConnectionItem> list = new List<USBConnectionItem>();
 
-            List<USBConnectionItem> tmpList = SearchForDevices();
-            list.AddRange(tmpList);
+            list.AddRange(SearchForDevices());
 
             // remove unselected devices...
             for (int i = 0; i < list.Count; ++i)
@@ -48,8 +47,7 @@ namespace FendaZo.USBConnections
         {
             List<USBConnectionItem> list = new List<USBConnectionItem>();
 
-            List<USBConnectionItem> tmpList = SearchForDevices();
-            list.AddRange(tmpList);
+            list.AddRange(SearchForDevices());
 
             for (int i = 0; i < list.Count; ++i)
             {
@@ -74,8 +72,7 @@ namespace FendaZo.USBConnections
             List<USBConnectionItem> list = new List<USBConnectionItem>();
 
             // search for devices...
-            List<USBConnectionItem> tmpList = SearchForDevices();
-            list.AddRange(tmpList);
+            list.AddRange(SearchForDevices());
 
             for (int i = 0; i < list.Count; ++i)
             {
@@ -122,22 +119,22 @@ namespace FendaZo.USBConnections
                     // it's a usb device
                     if (vendor.Length > 1 && pnpId.Length > 2)
                     {
-                        string temp = vendor[0];
-                        string temp2 = vendor[1];
-                        if (temp.Contains("VID_"))
+                        string vendorID = vendor[0];
+                        string productID = vendor[1];
+                        if (vendorID.Contains("VID_"))
                         {
                             // Keeps the hex digits after the underscore, e.g. "VID_28E9" becomes
                             // "28E9" and "PID_0ADC" becomes "0ADC".
-                            temp = temp.Remove(0, temp.IndexOf('_') + 1);
-                            temp2 = temp2.Remove(0, temp2.IndexOf('_') +1);
+                            vendorID = vendorID.Remove(0, vendorID.IndexOf('_') + 1);
+                            productID = productID.Remove(0, productID.IndexOf('_') +1);
 
                             int vid = 0;
                             int pid = 0;
 
                             // A failed parse leaves 0, which never equals VID, so unparsable
                             // entries are skipped.
-                            int.TryParse(temp, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vid);
-                            int.TryParse(temp2, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out pid);
+                            int.TryParse(vendorID, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out vid);
+                            int.TryParse(productID, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out pid);
 
                             // Only PIDs declared in USBDevices pass, so the cast to USBDevices
                             // further down always names a defined member.
@@ -168,19 +165,19 @@ namespace FendaZo.USBConnections
                                 conn.ManufacturerName = manufacturerName;
 
 
-                                string tempVer = "";
+                                string revision = "";
                                 try
                                 {
                                     // When the value is null, the ToString call throws and the
                                     // empty catch leaves Version at 0.
                                     if (device["HardwareID"] == null)
                                     {
-                                        tempVer = device["HardwareID"].ToString();
-                                        if (tempVer.Contains("REV_"))
+                                        revision = device["HardwareID"].ToString();
+                                        if (revision.Contains("REV_"))
                                         {
                                             // Skips the four characters of "REV_" so only the
                                             // revision digits remain.
-                                            tempVer = tempVer.Remove(0, tempVer.IndexOf("REV_") + 4);
+                                            revision = revision.Remove(0, revision.IndexOf("REV_") + 4);
                                         }// if
                                     }
                                     else
@@ -190,17 +187,17 @@ namespace FendaZo.USBConnections
                                         {
                                             if (str.Contains("REV_"))
                                             {
-                                                tempVer = str.Remove(0, str.IndexOf("REV_") + 4);
+                                                revision = str.Remove(0, str.IndexOf("REV_") + 4);
                                                 break;
                                             }// if
                                         }// foreach
                                     }// else
 
-                                    int tempVer1 = 0;
-                                    int.TryParse(tempVer, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out tempVer1);
+                                    int revisionNumber = 0;
+                                    int.TryParse(revision, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out revisionNumber);
                                     // Keeps the low byte of the hex revision, e.g. "REV_0103"
                                     // parses to 0x103 and stores 3.
-                                    conn.Version = tempVer1 & 0xFF;
+                                    conn.Version = revisionNumber & 0xFF;
                                 }
                                 catch (Exception) { }
 
