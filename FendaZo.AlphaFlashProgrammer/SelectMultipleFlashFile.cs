@@ -8,14 +8,13 @@ namespace FendaZo.AlphaFlashProgrammer
     public partial class SelectMultipleFlashFile : Form
     {
         /// <summary>
-        /// The caller's FirmwareFilesInfo replaces the empty one created here, so the rows start
-        /// from the caller's entries.
+        /// The rows start from the caller's entries, and Select writes into the caller's
+        /// FirmwareFilesInfo.
         /// </summary>
         public SelectMultipleFlashFile(FirmwareFilesInfo firmwareFiles, ApplicationMode mode)
         {
             InitializeComponent();
             
-            this.SelectedFiles = new FirmwareFilesInfo();
             SelectedFiles = firmwareFiles;
             this._mode = mode;
             this.PathsChanged = false;
@@ -143,18 +142,16 @@ namespace FendaZo.AlphaFlashProgrammer
         /// </summary>
         private string FolderSelected(string path, string filename)
         {
-            string smart = "";
-            smart = path.Substring(path.ToUpper().LastIndexOf(Path.DirectorySeparatorChar + "V")+2);
+            string version = path.Substring(path.ToUpper().LastIndexOf(Path.DirectorySeparatorChar + "V")+2);
 
             // A single-digit major version is padded to two digits so file names keep a fixed
             // width.
-            if (smart.IndexOf('.') == 1)
+            if (version.IndexOf('.') == 1)
             {
-                smart = "0" + smart;
+                version = "0" + version;
             }
 
-            string target = filename;
-            target = target + "_" + smart.Replace(".", "");
+            string target = filename + "_" + version.Replace(".", "");
             return path + "\\" + target + ".atf";
         }
  
@@ -169,40 +166,38 @@ namespace FendaZo.AlphaFlashProgrammer
             // Rows with an empty box are skipped, so their earlier entries stay as they were.
             DialogResult = DialogResult.OK;
 
-            string name = "";
-            string path = "";
+            string folder = "";
+            string fileName = "";
             FirmwareFile fwFile;
             if (this.tbBootloaderFPGA.Text != string.Empty)
             {
-                // name holds the folder and path the file name, in the order FirmwareFile takes
-                // them above.
-                name = Path.GetDirectoryName(tbBootloaderFPGA.Text);
-                path = Path.GetFileName(tbBootloaderFPGA.Text);
-                fwFile = new FirmwareFile(name, path, FirmwareFileType.BootloaderFPGA, cbBootloaderFPGA.Checked);
+                folder = Path.GetDirectoryName(tbBootloaderFPGA.Text);
+                fileName = Path.GetFileName(tbBootloaderFPGA.Text);
+                fwFile = new FirmwareFile(folder, fileName, FirmwareFileType.BootloaderFPGA, cbBootloaderFPGA.Checked);
                 SelectedFiles.OverrideFirmwareInfo(fwFile);
             }
 
             if (this.tbBootloaderApp.Text != string.Empty)
             {
-                name = Path.GetDirectoryName(tbBootloaderApp.Text);
-                path = Path.GetFileName(tbBootloaderApp.Text);
-                fwFile = new FirmwareFile(name, path, FirmwareFileType.BootloaderFirmware, cbBootloaderApp.Checked);
+                folder = Path.GetDirectoryName(tbBootloaderApp.Text);
+                fileName = Path.GetFileName(tbBootloaderApp.Text);
+                fwFile = new FirmwareFile(folder, fileName, FirmwareFileType.BootloaderFirmware, cbBootloaderApp.Checked);
                 SelectedFiles.OverrideFirmwareInfo(fwFile);
             }
 
             if (this.tbInstrumentFPGA.Text != string.Empty)
             {
-                name = Path.GetDirectoryName(tbInstrumentFPGA.Text);
-                path = Path.GetFileName(tbInstrumentFPGA.Text);
-                fwFile = new FirmwareFile(name, path, FirmwareFileType.ApplicationFPGA, cbInstrumentFPGA.Checked);
+                folder = Path.GetDirectoryName(tbInstrumentFPGA.Text);
+                fileName = Path.GetFileName(tbInstrumentFPGA.Text);
+                fwFile = new FirmwareFile(folder, fileName, FirmwareFileType.ApplicationFPGA, cbInstrumentFPGA.Checked);
                 SelectedFiles.OverrideFirmwareInfo(fwFile);
             }
 
             if (this.tbInstrumentApp.Text != string.Empty)
             {
-                name = Path.GetDirectoryName(tbInstrumentApp.Text);
-                path = Path.GetFileName(tbInstrumentApp.Text);
-                fwFile = new FirmwareFile(name, path, FirmwareFileType.ApplicationFirmware, cbInstrumentApp.Checked);
+                folder = Path.GetDirectoryName(tbInstrumentApp.Text);
+                fileName = Path.GetFileName(tbInstrumentApp.Text);
+                fwFile = new FirmwareFile(folder, fileName, FirmwareFileType.ApplicationFirmware, cbInstrumentApp.Checked);
                 SelectedFiles.OverrideFirmwareInfo(fwFile);
             }
 
