@@ -97,15 +97,13 @@ namespace FendaZo.Workbench.Instruments.Connections
         public List<USBConnectionItem> GetConnectedDevices(USBManufacturerNames name)
         {
             USBDiscovery usb = new USBDiscovery();
-            List<USBConnectionItem> devices =  usb.FindAllDevices(name);
-            return devices;
+            return usb.FindAllDevices(name);
         }
 
         public List<USBConnectionItem> GetConnectedDevices(USBDevices deviceType)
         {
             USBDiscovery usb = new USBDiscovery();
-            List<USBConnectionItem> devices = usb.FindAllDevices(deviceType);
-            return devices;
+            return usb.FindAllDevices(deviceType);
         }
 
         #endregion Methods
