@@ -277,7 +277,6 @@ namespace FendaZo
             // modification events, which DeviceEvent ignores.
             string QueryString = "SELECT * FROM __InstanceOperationEvent WITHIN 1 WHERE TargetInstance ISA 'Win32_PnPEntity' AND TargetInstance.__RELPATH LIKE '%DeviceId=%VID_28A9%'";
 
-
             deviceWatcher = new ManagementEventWatcher(QueryString);
 
             // ManagementEventWatcher raises this handler on its own thread, not the thread that
